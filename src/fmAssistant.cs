@@ -216,11 +216,11 @@ namespace assistant
             // moused over it once.
             pause = true;
             // Checked after load(), so a missing helper still shows the message even when settings
-            // exist; Application.Exit does not stop the constructor from finishing.
+            // exist; the message loop has not started yet, so the process itself ends.
             if (!File.Exists(exeFile))
             {
                 MessageBox.Show("三十七计红袖主程序丢失，请重新下载完整版本。");
-                Application.Exit();
+                Environment.Exit(0);
             }
         }
 
