@@ -54,7 +54,7 @@ namespace assistant.Tests
             }
             using (Process program = Process.Start("mono", dir + "/fmAssistant.exe"))
             {
-                WaitFor(() => Run("xdotool", "search --onlyvisible --name \"\"") == 0, "the message");
+                WaitFor(() => Run("xdotool", "search --onlyvisible --name \"\"") != "", "the message");
                 Pump(1000);
                 Assert.False(program.HasExited);
                 Run("xdotool", "key Return");

@@ -150,15 +150,15 @@ namespace assistant.Tests
         }
 
         /// <summary>
-        /// Runs a program and gives its exit code.
+        /// Runs a program and gives what it prints.
         /// </summary>
-        public static int Run(string file, string args)
+        public static string Run(string file, string args)
         {
             using (Process p = Process.Start(new ProcessStartInfo(file, args) { UseShellExecute = false, RedirectStandardOutput = true }))
             {
-                p.StandardOutput.ReadToEnd();
+                string output = p.StandardOutput.ReadToEnd();
                 p.WaitForExit();
-                return p.ExitCode;
+                return output;
             }
         }
 
@@ -167,7 +167,7 @@ namespace assistant.Tests
         /// </summary>
         public static bool HelperShown(string file)
         {
-            return Run("xdotool", "search --onlyvisible --name \"^ssqj " + file + "\"") == 0;
+            return Run("xdotool", "search --onlyvisible --name \"^ssqj " + file + "\"") != "";
         }
     }
 
