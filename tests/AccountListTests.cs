@@ -52,12 +52,14 @@ namespace assistant.Tests
             {
                 File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
             }
+            string[] windows = Run("xdotool", "search --onlyvisible --name \"\"").Split('\n');
+            string message = null;
             using (Process program = Process.Start("mono", dir + "/fmAssistant.exe"))
             {
-                WaitFor(() => Run("xdotool", "search --onlyvisible --name \"\"") != "", "the message");
+                WaitFor(() => (message = Run("xdotool", "search --onlyvisible --name \"\"").Split('\n').Except(windows).FirstOrDefault()) != null, "the message");
                 Pump(1000);
                 Assert.False(program.HasExited);
-                Run("xdotool", "key Return");
+                Run("xdotool", "windowfocus " + message + " key Return");
                 Assert.True(program.WaitForExit(10000));
                 Assert.False(File.Exists(dir + "/option.ini"));
             }
