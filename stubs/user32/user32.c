@@ -35,7 +35,7 @@ typedef struct { volatile uint32_t next; char pad[SLOT_SIZE - 4]; char slot[SLOT
 
 static Display *dpy;              /* requests of the calling threads */
 static Display *hk_dpy;           /* the hot key listener's connection */
-static Atom post_atom;
+static Atom post_atom, wm_state;
 static Shared *shared;
 static volatile int x_error;
 static XErrorHandler prev_handler;
@@ -63,6 +63,7 @@ static int init(void)
         dpy = XOpenDisplay(NULL);
         if (dpy) {
             post_atom = XInternAtom(dpy, "_SWF_PostMessageAtom", False);
+            wm_state = XInternAtom(dpy, "WM_STATE", False);
             prev_handler = XSetErrorHandler(on_error);
         }
         int fd = open("/tmp/.user32-copydata", O_RDWR | O_CREAT, 0666);
@@ -117,6 +118,30 @@ intptr_t SendMessage(void *hwnd, int msg, intptr_t wParam, intptr_t lParam)
     return post(dpy, (Window)hwnd, msg, wParam, (intptr_t)copy);
 }
 
+static int has_wm_state(Window w)
+{
+    Atom type = None;
+    int format;
+    unsigned long n, after;
+    unsigned char *data = NULL;
+    x_error = 0;
+    XGetWindowProperty(dpy, w, wm_state, 0, 0, False, AnyPropertyType, &type, &format, &n, &after, &data);
+    if (data) XFree(data);
+    return type != None && !x_error;
+}
+
+/* Under a window manager a form's window sits in the manager's frame and carries WM_STATE. */
+static Window client_of(Window w)
+{
+    Window root, parent, *children = NULL, found = 0;
+    unsigned int n;
+    if (has_wm_state(w)) return w;
+    if (!XQueryTree(dpy, w, &root, &parent, &children, &n) || x_error) return 0;
+    for (unsigned int i = 0; i < n && !found; i++) found = client_of(children[i]);
+    if (children) XFree(children);
+    return found;
+}
+
 /* A top-level window's HWND is its first child (Mono's client window), or itself. */
 int EnumWindows(int (*callback)(void *, intptr_t), intptr_t lParam)
 {
@@ -124,9 +149,9 @@ int EnumWindows(int (*callback)(void *, intptr_t), intptr_t lParam)
     unsigned int n, m;
     if (!init() || !XQueryTree(dpy, DefaultRootWindow(dpy), &root, &parent, &children, &n)) return 0;
     for (unsigned int i = 0; i < n; i++) {
-        Window hwnd = children[i];
+        Window top = client_of(children[i]), hwnd = top ? top : children[i];
         x_error = 0;
-        if (XQueryTree(dpy, children[i], &root, &parent, &inner, &m) && !x_error) {
+        if (XQueryTree(dpy, hwnd, &root, &parent, &inner, &m) && !x_error) {
             if (m > 0) hwnd = inner[0];
             if (inner) XFree(inner);
         }
@@ -146,12 +171,12 @@ static Window parent_of(Window w)
     return parent == root ? 0 : parent;
 }
 
-/* 0 where the parent is the root or a top-level frame, so a form's client window is the top. */
+/* 0 where the parent is the root or a top-level window, so a form's client window is the top. */
 void *GetParent(void *hwnd)
 {
     if (!init()) return 0;
     Window parent = parent_of((Window)hwnd);
-    return (void *)(parent && parent_of(parent) ? parent : 0);
+    return (void *)(parent && parent_of(parent) && !has_wm_state(parent) ? parent : 0);
 }
 
 int WindowFromPoint(int x, int y)
