@@ -220,6 +220,7 @@ namespace assistant
             if (!File.Exists(exeFile))
             {
                 MessageBox.Show("三十七计红袖主程序丢失，请重新下载完整版本。");
+                this.notifyIcon.Visible = false;
                 Environment.Exit(0);
             }
         }
@@ -506,8 +507,8 @@ namespace assistant
 
         /// <summary>
         /// Ends any running batch-login loop: loginOK stops the current wait and Util.exited stops
-        /// the loop from moving to the next account. It then unregisters hotkeys and persists
-        /// settings.
+        /// the loop from moving to the next account. It then unregisters hotkeys, persists
+        /// settings and takes the tray icon away, so the process can end.
         /// </summary>
         private void fmAssistant_FormClosed(object sender, FormClosedEventArgs e)
         {
@@ -518,6 +519,7 @@ namespace assistant
                 hotkey.UnregisterHotkeys();
             }
             this.save();
+            this.notifyIcon.Visible = false;
         }
 
         /// <summary>

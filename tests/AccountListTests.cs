@@ -294,6 +294,8 @@ namespace assistant.Tests
                 Assert.Single(Helpers());
                 Assert.Empty(Get<List<int>>(form.hotkey, "keyIDs"));
                 Assert.Equal("2", new IniFile(OptionIni).Read("AssSet", "accCount"));
+                // A tray icon still shown at exit keeps Mono's process from ending.
+                Assert.False(Get<NotifyIcon>(form, "notifyIcon").Visible);
             }
             finally
             {
