@@ -2255,9 +2255,9 @@ namespace assistant
         }
 
         /// <summary>
-        /// For each selected row, starts the helper if the row has no status, returns if it meets a
-        /// row still marked 启动中, and otherwise toggles the helper's view. Util.delay(10) sits
-        /// between launches.
+        /// For each selected row, starts the helper if the row has no status, stops at a row still
+        /// marked 启动中, and otherwise toggles the helper's view. Util.delay(10) sits between
+        /// launches.
         /// </summary>
         private void menuItemLogin_Click(object sender, EventArgs e)
         {
@@ -2274,7 +2274,7 @@ namespace assistant
                 }
                 else  if (runStatus == "启动中")
                 {
-                    return;
+                    break;
                 }
                 else
                 {

@@ -112,6 +112,8 @@ namespace assistant.Tests
                 MouseEventArgs doubleClick = new MouseEventArgs(MouseButtons.Left, 2, 10, 10, 0);
                 Call(List(form), "OnMouseDoubleClick", doubleClick);
                 Assert.Equal("启动中", Cell(form, 0, 1));
+                Click(form, "menuItemLogin");
+                Assert.True(Get<ToolStrip>(form, "toolBar").Enabled);
                 WaitFor(() => Cell(form, 0, 1) == "挂机中", "the login");
                 Assert.Equal("12.35万", Cell(form, 0, 5));
                 Assert.Equal(new[] { "ssqj.exe a_1.stc 0 1" }, Helpers());
