@@ -331,7 +331,8 @@ namespace assistant
                                 acc.handle = Convert.ToInt64(strArray[2]);
                                 #region 游戏状态
                                 // A helper that has exited clears all status and stat cells,
-                                // leaves runList, and re-enables the toolbar.
+                                // leaves runList, and re-enables the toolbar only while loginOK
+                                // is set, so a batch login waiting on its helper stays busy.
                                 if (strArray[1] == "exit")
                                 {
                                     // List.Remove on a struct uses value equality, so it only
@@ -348,7 +349,7 @@ namespace assistant
                                     item.SubItems[8].Text = "";
                                     item.ForeColor = System.Drawing.Color.Black;
                                     item.BackColor = System.Drawing.SystemColors.Window;
-                                    toolBar.Enabled = true;
+                                    if (loginOK) toolBar.Enabled = true;
                                 }
                                 else if (strArray[1] == "down")
                                 {
