@@ -280,9 +280,10 @@ namespace assistant
         /// </summary>
         private string huansuan(string str)
         {
-            // Non-numeric input throws here; inside DefWndProc that exception ends the whole
-            // update for the message, at whichever field it was reached.
-            if (Convert.ToInt64(str) > 10000) return (Convert.ToDouble(str) / 10000.0).ToString("0.00") + "万";
+            // Non-numeric input, such as an empty field, is returned unchanged, so the rest of the
+            // update in DefWndProc still runs.
+            long value;
+            if (long.TryParse(str, out value) && value > 10000) return (value / 10000.0).ToString("0.00") + "万";
             else return str;
         }
 
