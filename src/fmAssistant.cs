@@ -1819,9 +1819,8 @@ namespace assistant
         }
 
         /// <summary>
-        /// The menu item labelled 粮草 drives colGold, whose header is also 粮草. The count includes
-        /// this item's own check, which is always true inside this branch, so the column lands one
-        /// slot further than its checked predecessors alone would give.
+        /// The menu item labelled 粮草 drives colGold, whose header is also 粮草, placed after the
+        /// checked Status, Act, Lv, VIP, Diamond and 铜钱 (MenuItem_ColGold) items.
         /// </summary>
         private void MenuItem_ColGift_CheckedChanged(object sender, EventArgs e)
         {
@@ -1849,7 +1848,7 @@ namespace assistant
                 {
                     displayIndex++;
                 }
-                if (this.MenuItem_ColGift.Checked)
+                if (this.MenuItem_ColGold.Checked)
                 {
                     displayIndex++;
                 }
