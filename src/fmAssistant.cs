@@ -2403,9 +2403,11 @@ namespace assistant
         /// </summary>
         private void RunMainExe()
         {
-            Process process = new Process();
-            process.StartInfo.FileName = exeFile;
-            process.Start();
+            using (Process process = new Process())
+            {
+                process.StartInfo.FileName = exeFile;
+                process.Start();
+            }
         }
 
         /// <summary>
@@ -2414,10 +2416,12 @@ namespace assistant
         /// </summary>
         private void RunMainExe(account account)
         {
-            Process process = new Process();
-            process.StartInfo.FileName = exeFile;
-            process.StartInfo.Arguments = account.savefn + " " + (MenuItem_HideWin.Checked?"1":"0") + " " + this.tbBind.SelectedIndex.ToString();
-            process.Start();
+            using (Process process = new Process())
+            {
+                process.StartInfo.FileName = exeFile;
+                process.StartInfo.Arguments = account.savefn + " " + (MenuItem_HideWin.Checked?"1":"0") + " " + this.tbBind.SelectedIndex.ToString();
+                process.Start();
+            }
         }
 
         /// <summary>
