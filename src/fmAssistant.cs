@@ -53,7 +53,7 @@ namespace assistant
         private System.Windows.Forms.ColumnHeader colLv;
         private System.Windows.Forms.ColumnHeader colMemo;
         private System.Windows.Forms.ColumnHeader colName;
-        private System.Windows.Forms.ColumnHeader colSever;
+        private System.Windows.Forms.ColumnHeader colServer;
         private System.Windows.Forms.ColumnHeader colStatus;
         /// <summary>
         /// Scratch value for MouseNowPosition; after the parent walk it holds the outermost window
@@ -655,7 +655,7 @@ namespace assistant
             this.colGift = new System.Windows.Forms.ColumnHeader();
             this.colGold = new System.Windows.Forms.ColumnHeader();
             this.colAbility = new System.Windows.Forms.ColumnHeader();
-            this.colSever = new System.Windows.Forms.ColumnHeader();
+            this.colServer = new System.Windows.Forms.ColumnHeader();
             this.colMemo = new System.Windows.Forms.ColumnHeader();
             this.mainMenu.SuspendLayout();
             this.toolBar.SuspendLayout();
@@ -1363,7 +1363,7 @@ namespace assistant
             this.colGift,
             this.colGold,
             this.colAbility,
-            this.colSever,
+            this.colServer,
             this.colMemo});
             this.lvAccount.Dock = System.Windows.Forms.DockStyle.Fill;
             this.lvAccount.FullRowSelect = true;
@@ -1421,10 +1421,10 @@ namespace assistant
             this.colAbility.Text = "总战力";
             this.colAbility.Width = 80;
             // 
-            // colSever
+            // colServer
             // 
-            this.colSever.Text = "服务器";
-            this.colSever.Width = 120;
+            this.colServer.Text = "服务器";
+            this.colServer.Width = 120;
             // 
             // colMemo
             // 
@@ -1991,7 +1991,7 @@ namespace assistant
         {
             if (this.MenuItem_ColServer.Checked)
             {
-                this.colSever.Width = 120;
+                this.colServer.Width = 120;
                 int displayIndex = this.colName.DisplayIndex;
                 if (this.MenuItem_ColStatus.Checked)
                 {
@@ -2025,12 +2025,12 @@ namespace assistant
                 {
                     displayIndex++;
                 }
-                this.colSever.DisplayIndex = displayIndex;
+                this.colServer.DisplayIndex = displayIndex;
             }
             else
             {
-                this.colSever.Width = 0;
-                this.colSever.DisplayIndex = 0;
+                this.colServer.Width = 0;
+                this.colServer.DisplayIndex = 0;
             }
             this.lvAccount.Refresh();
         }

@@ -29,7 +29,7 @@ namespace assistant.Tests
                 Assert.False(Get<Timer>(form, "JudgeWinMouPosition").Enabled);
                 Assert.False(form.TopMost);
                 Assert.Equal(0, Get<ColumnHeader>(form, "colAct").Width);
-                Assert.Equal(120, Get<ColumnHeader>(form, "colSever").Width);
+                Assert.Equal(120, Get<ColumnHeader>(form, "colServer").Width);
                 Assert.Equal(1, Get<fmHotKey>(form, "fmHotKey").cbKey1.SelectedIndex);
                 Assert.Equal(2, Get<fmHotKey>(form, "fmHotKey").cbKey2.SelectedIndex);
                 Assert.NotEqual(0, form.BossKey);
@@ -224,14 +224,14 @@ namespace assistant.Tests
             try
             {
                 Click(form, "MenuItem_ColServer");
-                Assert.Equal(0, Get<ColumnHeader>(form, "colSever").Width);
+                Assert.Equal(0, Get<ColumnHeader>(form, "colServer").Width);
                 Click(form, "MenuItem_ColVIP");
                 Assert.Equal(0, Get<ColumnHeader>(form, "colVip").Width);
                 Click(form, "MenuItem_ColVIP");
                 Assert.Equal(60, Get<ColumnHeader>(form, "colVip").Width);
                 Click(form, "MenuItem_ColServer");
-                Assert.Equal(120, Get<ColumnHeader>(form, "colSever").Width);
-                Assert.Equal(9, Get<ColumnHeader>(form, "colSever").DisplayIndex);
+                Assert.Equal(120, Get<ColumnHeader>(form, "colServer").Width);
+                Assert.Equal(9, Get<ColumnHeader>(form, "colServer").DisplayIndex);
             }
             finally
             {
