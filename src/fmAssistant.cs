@@ -1360,8 +1360,8 @@ namespace assistant
             this.colLv,
             this.colVip,
             this.colDiamond,
-            this.colGift,
             this.colGold,
+            this.colGift,
             this.colAbility,
             this.colServer,
             this.colMemo});
@@ -1406,15 +1406,15 @@ namespace assistant
             this.colDiamond.Text = "元宝";
             this.colDiamond.Width = 80;
             // 
-            // colGift
-            // 
-            this.colGift.Text = "铜钱";
-            this.colGift.Width = 80;
-            // 
             // colGold
             // 
-            this.colGold.Text = "粮草";
+            this.colGold.Text = "铜钱";
             this.colGold.Width = 80;
+            // 
+            // colGift
+            // 
+            this.colGift.Text = "粮草";
+            this.colGift.Width = 80;
             // 
             // colAbility
             // 
@@ -1819,14 +1819,14 @@ namespace assistant
         }
 
         /// <summary>
-        /// The menu item labelled 粮草 drives colGold, whose header is also 粮草, placed after the
-        /// checked Status, Act, Lv, VIP, Diamond and 铜钱 (MenuItem_ColGold) items.
+        /// 粮草 goes after the checked Status, Act, Lv, VIP, Diamond and 铜钱 (MenuItem_ColGold)
+        /// items.
         /// </summary>
         private void MenuItem_ColGift_CheckedChanged(object sender, EventArgs e)
         {
             if (this.MenuItem_ColGift.Checked)
             {
-                this.colGold.Width = 80;
+                this.colGift.Width = 80;
                 int displayIndex = this.colName.DisplayIndex;
                 if (this.MenuItem_ColStatus.Checked)
                 {
@@ -1852,25 +1852,24 @@ namespace assistant
                 {
                     displayIndex++;
                 }
-                this.colGold.DisplayIndex = displayIndex;
+                this.colGift.DisplayIndex = displayIndex;
             }
             else
             {
-                this.colGold.Width = 0;
-                this.colGold.DisplayIndex = 0;
+                this.colGift.Width = 0;
+                this.colGift.DisplayIndex = 0;
             }
             this.lvAccount.Refresh();
         }
 
         /// <summary>
-        /// The menu item labelled 铜钱 drives colGift, whose header is also 铜钱, placed after the
-        /// checked Status, Act, Lv, VIP and Diamond items.
+        /// 铜钱 goes after the checked Status, Act, Lv, VIP and Diamond items.
         /// </summary>
         private void MenuItem_ColGold_CheckedChanged(object sender, EventArgs e)
         {
             if (this.MenuItem_ColGold.Checked)
             {
-                this.colGift.Width = 80;
+                this.colGold.Width = 80;
                 int displayIndex = this.colName.DisplayIndex;
                 if (this.MenuItem_ColStatus.Checked)
                 {
@@ -1892,12 +1891,12 @@ namespace assistant
                 {
                     displayIndex++;
                 }
-                this.colGift.DisplayIndex = displayIndex;
+                this.colGold.DisplayIndex = displayIndex;
             }
             else
             {
-                this.colGift.Width = 0;
-                this.colGift.DisplayIndex = 0;
+                this.colGold.Width = 0;
+                this.colGold.DisplayIndex = 0;
             }
             this.lvAccount.Refresh();
         }
