@@ -879,7 +879,7 @@ namespace assistant
             this.MenuItem_ColVIP.Name = "MenuItem_ColVIP";
             this.MenuItem_ColVIP.Size = new System.Drawing.Size(112, 22);
             this.MenuItem_ColVIP.Text = "VIP";
-            this.MenuItem_ColVIP.CheckedChanged += new System.EventHandler(this.vIPToolStripMenuItem_CheckedChanged);
+            this.MenuItem_ColVIP.CheckedChanged += new System.EventHandler(this.MenuItem_ColVIP_CheckedChanged);
             // 
             // MenuItem_ColDiamond
             // 
@@ -2934,7 +2934,7 @@ namespace assistant
         /// <summary>
         /// VIP goes after the checked Status, Act and Lv columns, with width 60 when shown.
         /// </summary>
-        private void vIPToolStripMenuItem_CheckedChanged(object sender, EventArgs e)
+        private void MenuItem_ColVIP_CheckedChanged(object sender, EventArgs e)
         {
             if (this.MenuItem_ColVIP.Checked)
             {
