@@ -11,7 +11,6 @@
  * flag that the menu handlers check.
  */
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
@@ -300,10 +299,9 @@ namespace assistant
                 try
                 {
                     //m.LParam :COPYDATASTRUCT
-                    Type MyType = new COPYDATASTRUCT().GetType();
                     // Reads the sender's COPYDATASTRUCT through LParam; the string is marshalled
                     // as ANSI text.
-                    COPYDATASTRUCT MyCopyData = (COPYDATASTRUCT)m.GetLParam(MyType);
+                    COPYDATASTRUCT MyCopyData = (COPYDATASTRUCT)m.GetLParam(typeof(COPYDATASTRUCT));
                     string[] strArray = MyCopyData.lpData.Split('|');
                     // Only payloads with exactly 16 fields are treated as reports; anything else
                     // goes to the default handling.
@@ -2136,7 +2134,7 @@ namespace assistant
         private void menuItemAddMemo_Click(object sender, EventArgs e)
         {
             ListViewItem item = this.lvAccount.SelectedItems[0];
-            fmMemo memo = new fmMemo(item.Text, item.SubItems[0xa].Text);
+            fmMemo memo = new fmMemo(item.Text, item.SubItems[10].Text);
             if (memo.ShowDialog() == DialogResult.OK)
             {
                 item.SubItems[10].Text = memo.memo;
@@ -2300,7 +2298,6 @@ namespace assistant
                 if (this.lvAccount.SelectedItems[i].Index != 0)
                 {
                     ListViewItem item = this.lvAccount.SelectedItems[i];
-                    int index = item.Index;
                     this.lvAccount.Items.Remove(item);
                     this.lvAccount.Items.Insert(i, item);
                 }
@@ -2539,9 +2536,8 @@ namespace assistant
         {
             toolBar.Enabled = false;
             bool v = false;
-            foreach (object i in lvAccount.Items)
+            foreach (ListViewItem it in lvAccount.Items)
             {
-                ListViewItem it = (ListViewItem)i;
                 if (it.Checked)
                 {
                     v = true;
@@ -2554,9 +2550,8 @@ namespace assistant
             }
             else  if (DialogResult.OK == MessageBox.Show("你将删除勾选的账号的所有红袖设置。\r\n\r\n确认继续吗？", "删除账号", MessageBoxButtons.OKCancel, MessageBoxIcon.Question))
             {
-                foreach (object i in lvAccount.Items)
+                foreach (ListViewItem item in lvAccount.Items)
                 {
-                    ListViewItem item = (ListViewItem)i;
                     if (item.Checked)
                     {
                         account tag = (account)item.Tag;
@@ -2666,10 +2661,8 @@ namespace assistant
             List<account> accFiles = new List<account>();
             // Snapshots each current row's account together with its present check state before
             // the list is cleared.
-            IEnumerator enumerator = this.lvAccount.Items.GetEnumerator();
-            while (enumerator.MoveNext())
+            foreach (ListViewItem current in this.lvAccount.Items)
             {
-                ListViewItem current = (ListViewItem)enumerator.Current;
                 account tag = (account)current.Tag;
                 tag.check = current.Checked;
                 accFiles.Add(tag);
@@ -2699,8 +2692,7 @@ namespace assistant
                     account2.playerName = new IniFile(this.AccPath() + @"\" + file.Name).Read("login", "name", "");
                     account2.server = sname;
                     account2.serverCN = account2.server;
-                    string memo = new IniFile(this.AccPath() + @"\" + file.Name).Read("memo", "memo", "");
-                    account2.memo = memo;
+                    account2.memo = new IniFile(this.AccPath() + @"\" + file.Name).Read("memo", "memo", "");
                     serverlist.Add(account2);
                 }
             }
