@@ -1618,8 +1618,8 @@ namespace assistant
         {
             if ((this.lvAccount.SelectedItems.Count == 1) && (e.Button == MouseButtons.Left))
             {
-                string str = this.lvAccount.SelectedItems[0].SubItems[1].Text;
-                if (str == "")
+                string runStatus = this.lvAccount.SelectedItems[0].SubItems[1].Text;
+                if (runStatus == "")
                 {
                     this.lvAccount.SelectedItems[0].SubItems[1].Text = "启动中";
                     // Lets the 启动中 text paint before Process.Start blocks the UI thread.
@@ -1627,14 +1627,14 @@ namespace assistant
                     account tag = (account)this.lvAccount.SelectedItems[0].Tag;
                     this.RunMainExe(tag);
                 }
-                else  if (str != "启动中")
+                else  if (runStatus != "启动中")
                 {
-                    account account2 = (account)this.lvAccount.SelectedItems[0].Tag;
-                    if (account2.handle != 0L)
+                    account tag = (account)this.lvAccount.SelectedItems[0].Tag;
+                    if (tag.handle != 0L)
                     {
                         // Only possible once a report has supplied the helper's window handle; a
                         // zero handle means none has arrived yet.
-                        this.SendCmd("switchView", account2.handle);
+                        this.SendCmd("switchView", tag.handle);
                     }
                 }
             }
@@ -2535,16 +2535,16 @@ namespace assistant
         private void tbBatchDel_Click(object sender, EventArgs e)
         {
             toolBar.Enabled = false;
-            bool v = false;
+            bool anyChecked = false;
             foreach (ListViewItem it in lvAccount.Items)
             {
                 if (it.Checked)
                 {
-                    v = true;
+                    anyChecked = true;
                     break;
                 }
             }
-            if(!v)
+            if(!anyChecked)
             {
                 MessageBox.Show("请先勾选需要删除的账号。", null,MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
@@ -2580,8 +2580,8 @@ namespace assistant
         private long unixTime()
         {
             DateTime Jan1_1970 = new DateTime(1970, 01, 01);
-            TimeSpan tsss = System.DateTime.Now.ToUniversalTime() - Jan1_1970;
-            return Convert.ToInt64(tsss.TotalSeconds);
+            TimeSpan span = System.DateTime.Now.ToUniversalTime() - Jan1_1970;
+            return Convert.ToInt64(span.TotalSeconds);
         }
 
         /// <summary>
@@ -2687,13 +2687,13 @@ namespace assistant
                     {
                         sname = oname + "-" + new IniFile(this.AccPath() + @"\" + file.Name).Read("login", "sname", "");
                     }
-                    account account2 = new account();
-                    account2.savefn = file.Name;
-                    account2.playerName = new IniFile(this.AccPath() + @"\" + file.Name).Read("login", "name", "");
-                    account2.server = sname;
-                    account2.serverCN = account2.server;
-                    account2.memo = new IniFile(this.AccPath() + @"\" + file.Name).Read("memo", "memo", "");
-                    serverlist.Add(account2);
+                    account account = new account();
+                    account.savefn = file.Name;
+                    account.playerName = new IniFile(this.AccPath() + @"\" + file.Name).Read("login", "name", "");
+                    account.server = sname;
+                    account.serverCN = account.server;
+                    account.memo = new IniFile(this.AccPath() + @"\" + file.Name).Read("memo", "memo", "");
+                    serverlist.Add(account);
                 }
             }
             // Sorting uses the default culture-aware string comparison of the server label.
@@ -2706,8 +2706,8 @@ namespace assistant
                 int index = serverlist.FindIndex(delegate(account ac) { return ac.savefn == acc.savefn; });
                 if (index >= 0)
                 {
-                    account account2 = serverlist[index];
-                    ListViewItem item = new ListViewItem(account2.playerName);
+                    account account = serverlist[index];
+                    ListViewItem item = new ListViewItem(account.playerName);
                     // Eight blank sub-items hold the status and the seven stat cells (indices
                     // 1-8), followed by server, memo and the hidden file-name key at index 11.
                     item.SubItems.Add("");
@@ -2718,10 +2718,10 @@ namespace assistant
                     item.SubItems.Add("");
                     item.SubItems.Add("");
                     item.SubItems.Add("");
-                    item.SubItems.Add(account2.serverCN);
-                    item.SubItems.Add(account2.memo);
-                    item.SubItems.Add(account2.savefn);
-                    item.Tag = account2;
+                    item.SubItems.Add(account.serverCN);
+                    item.SubItems.Add(account.memo);
+                    item.SubItems.Add(account.savefn);
+                    item.Tag = account;
                     item.Checked = acc.check;
                     lvAccount.Items.Add(item);
                     serverlist.RemoveAt(index);
@@ -2729,9 +2729,9 @@ namespace assistant
                 }
             }
             // New accounts are added unchecked, after all previously known ones.
-            foreach (account account2 in serverlist)
+            foreach (account account in serverlist)
             {
-                ListViewItem item = new ListViewItem(account2.playerName);
+                ListViewItem item = new ListViewItem(account.playerName);
                 item.SubItems.Add("");
                 item.SubItems.Add("");
                 item.SubItems.Add("");
@@ -2740,10 +2740,10 @@ namespace assistant
                 item.SubItems.Add("");
                 item.SubItems.Add("");
                 item.SubItems.Add("");
-                item.SubItems.Add(account2.serverCN);
-                item.SubItems.Add(account2.memo);
-                item.SubItems.Add(account2.savefn);
-                item.Tag = account2;
+                item.SubItems.Add(account.serverCN);
+                item.SubItems.Add(account.memo);
+                item.SubItems.Add(account.savefn);
+                item.Tag = account;
                 lvAccount.Items.Add(item);
                 Application.DoEvents();
             }
@@ -3025,12 +3025,12 @@ namespace assistant
         {
             if (MenuItem_Pi.Checked)
             {
-                long MenuItem_PiTime = time();
+                long start = time();
                 while (true)
                 {
                     // Both readings are rounded to whole seconds, so a difference of 3 means an
                     // actual wait of between two and four seconds.
-                    if (time() - MenuItem_PiTime >= 3) break;
+                    if (time() - start >= 3) break;
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(10);
                 }
@@ -3044,8 +3044,8 @@ namespace assistant
         private long time()
         {
             DateTime Jan1_1970 = new DateTime(1970, 01, 01);
-            TimeSpan tsss = System.DateTime.Now.ToUniversalTime() - Jan1_1970;
-            return Convert.ToInt64(tsss.TotalSeconds);
+            TimeSpan span = System.DateTime.Now.ToUniversalTime() - Jan1_1970;
+            return Convert.ToInt64(span.TotalSeconds);
         }
 
         /// <summary>
